@@ -351,6 +351,7 @@ namespace SelneNix
             // handlers below read.
             listener = new QPFRISListener(config.ListenPort);
             listener.Process(sender as BackgroundWorker);
+            e.Cancel = (sender as BackgroundWorker).CancellationPending;
         }
         private void bgwListenThread_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
