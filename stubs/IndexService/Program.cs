@@ -2,23 +2,31 @@
 // service manager stand-in (stubs/ServiceController.cs) runs under Mono. It reads its settings
 // through SelneNix's own Config, sends its status lines as UDP datagrams to 127.0.0.1 on
 // ListenPort, and reports each file with a configured extension that it finds in the archive
-// roots, at start and then every ScanInterval minutes.
+// roots, at start and then every ScanInterval minutes. It also answers IndexDriver's HTTP calls on
+// localhost:60792. It cannot read video containers, so it takes every file as 25 frames a second
+// from 00:00:00:00 with 1000 bytes a frame.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Web;
+using System.Xml.Linq;
 using SelneNix;
 
 namespace IndexService
 {
     static class Program
     {
+        const int FrameRate = 25;
+        const int BytesPerFrame = 1000;
         static readonly Config config = new Config();
         static readonly UdpClient status = new UdpClient();
-        // Files found by a scan, by full path.
+        // Files found by a scan or indexed by an indexfile call, by full path.
         static readonly HashSet<string> indexed = new HashSet<string>();
 
         static void Main()
@@ -28,8 +36,96 @@ namespace IndexService
                 " mins, log level " + config.LoggingLevel + ", age limit " + config.IndexingAgeLimit + " hours");
             using (new Timer(Scan, null, 0, config.ScanInterval * 60 * 1000))
             {
-                Thread.Sleep(Timeout.Infinite);
+                Serve();
             }
+        }
+
+        // Answers one request a connection over a plain TcpListener: Mono's HttpListener answers 411
+        // to a PUT with no body, which is what IndexDriver.startRegen sends.
+        static void Serve()
+        {
+            var server = new TcpListener(IPAddress.Loopback, 60792);
+            server.Start();
+            while (true)
+            {
+                using (TcpClient client = server.AcceptTcpClient())
+                using (NetworkStream stream = client.GetStream())
+                {
+                    string status = "HTTP/1.1 200 OK";
+                    XElement reply;
+                    try
+                    {
+                        // For example "GET /indexfile?filepath=...&testOnly=1 HTTP/1.1", then headers
+                        // up to an empty line; IndexDriver sends no body.
+                        var reader = new StreamReader(stream, Encoding.ASCII);
+                        string[] request = reader.ReadLine().Split(' ');
+                        while (reader.ReadLine().Length > 0)
+                        {
+                        }
+                        var uri = new Uri(new Uri("http://localhost/"), request[1]);
+                        reply = Answer(uri.AbsolutePath, HttpUtility.ParseQueryString(uri.Query));
+                        Send(Config.LogLevel.INFO, request[0] + " " + request[1] + ": " + reply);
+                    }
+                    catch (Exception ex)
+                    {
+                        status = "HTTP/1.1 400 Bad Request";
+                        reply = new XElement("error", ex.Message);
+                        Send(Config.LogLevel.ERROR, "Bad request: " + ex.Message);
+                    }
+                    byte[] body = Encoding.UTF8.GetBytes(reply.ToString());
+                    byte[] head = Encoding.ASCII.GetBytes(status + "\r\nContent-Type: text/xml\r\nContent-Length: " +
+                                                          body.Length + "\r\nConnection: close\r\n\r\n");
+                    stream.Write(head, 0, head.Length);
+                    stream.Write(body, 0, body.Length);
+                }
+            }
+        }
+
+        static XElement Answer(string path, NameValueCollection query)
+        {
+            string file = query["filepath"];
+            switch (path)
+            {
+                case "/indexfile":
+                    XElement report = Index(file);
+                    if (query["testOnly"] != "1" && (string)report.Attribute("IndexResult") == "Succeeded")
+                    {
+                        lock (indexed)
+                        {
+                            indexed.Add(Path.GetFullPath(file));
+                        }
+                    }
+                    return report;
+                case "/filestatus":
+                    lock (indexed)
+                    {
+                        return indexed.Contains(Path.GetFullPath(file)) ? Index(file) : Report("NotIndexed", "Not indexed: " + file);
+                    }
+                default:
+                    throw new ArgumentException("No such call: " + path);
+            }
+        }
+
+        // The IndexerReport of a file that the service can index, or the reason why it cannot.
+        static XElement Index(string file)
+        {
+            if (!File.Exists(file))
+            {
+                return Report("Failed", "No such file: " + file);
+            }
+            if (!HasIndexedExtension(file))
+            {
+                return Report("Failed", "Extension not indexed: " + Path.GetExtension(file));
+            }
+            return new XElement("IndexerReport", new XAttribute("IndexResult", "Succeeded"),
+                new XAttribute("FileStartTC", "00:00:00:00"),
+                new XAttribute("FileDuration", new FileInfo(file).Length / BytesPerFrame),
+                new XAttribute("FileFrameRate", FrameRate));
+        }
+
+        static XElement Report(string result, string error)
+        {
+            return new XElement("IndexerReport", new XAttribute("IndexResult", result), new XAttribute("errorStr", error));
         }
 
         // Sends one status line, unless listening is off or the line is above LoggingLevel.

@@ -198,6 +198,7 @@ namespace IndexerTest
                 // No resolver is set, so external entities or DTDs in the reply are not fetched.
                 xmlDoc.XmlResolver = null;
                 xmlDoc.Load(result.GetResponseStream());
+                result.Close();
 
                 XmlElement rootNode = xmlDoc["fileoffsetvalues"];
 
@@ -240,6 +241,7 @@ namespace IndexerTest
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
                 xmlDoc.Load(result.GetResponseStream());
+                result.Close();
 
                 XmlElement rootNode = xmlDoc["partialfile"];
 
@@ -260,6 +262,7 @@ namespace IndexerTest
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
             xmlDoc.Load(resp);
+            resp.Close();
 
             // The reply must have an IndexerReport root with an IndexResult attribute; otherwise
             // this throws NullReferenceException instead of returning false.
@@ -325,6 +328,7 @@ namespace IndexerTest
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.XmlResolver = null;
                 xmlDoc.Load(result.GetResponseStream());
+                result.Close();
 
                 XmlElement rootNode = xmlDoc["partialfilestatus"];
 
