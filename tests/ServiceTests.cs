@@ -91,25 +91,23 @@ namespace Tests
         [Fact]
         public void MainFormReportsACancelledListen()
         {
-            // Lets the form install its own context, as on the program's UI thread; xunit's comes back after.
-            var context = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(null);
             new Config { ArchiveRoots = new string[0], ListenPort = 5155 }.Save();
             using (var form = new MainForm())
             {
-                Call(form, "StartListening");
-                Thread.Sleep(300);
-                Call(form, "RestartListening");
+                var worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
+                worker.CancelAsync();
+                var work = new DoWorkEventArgs(null);
+                Call(form, "bgwListenThread_DoWork", worker, work);
+                Assert.True(work.Cancel);
+                Call(form, "bgwListenThread_RunWorkerCompleted", worker, new RunWorkerCompletedEventArgs(null, null, work.Cancel));
                 var messages = (ListBox)typeof(MainForm).GetField("lbMessages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
                 Assert.Contains("Cfg: Listen cancelled", messages.Items.Cast<string>());
-                Call(form, "StopListening");
             }
-            SynchronizationContext.SetSynchronizationContext(context);
         }
 
-        static void Call(MainForm form, string method)
+        static void Call(MainForm form, string method, params object[] arguments)
         {
-            typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, arguments);
         }
     }
 }

@@ -51,34 +51,45 @@ namespace IndexService
                 using (TcpClient client = server.AcceptTcpClient())
                 using (NetworkStream stream = client.GetStream())
                 {
-                    string status = "HTTP/1.1 200 OK";
-                    XElement reply;
                     try
                     {
-                        // For example "GET /indexfile?filepath=...&testOnly=1 HTTP/1.1", then headers
-                        // up to an empty line; IndexDriver sends no body.
-                        var reader = new StreamReader(stream, Encoding.ASCII);
-                        string[] request = reader.ReadLine().Split(' ');
-                        while (reader.ReadLine().Length > 0)
-                        {
-                        }
-                        var uri = new Uri(new Uri("http://localhost/"), request[1]);
-                        reply = Answer(uri.AbsolutePath, HttpUtility.ParseQueryString(uri.Query));
-                        Send(Config.LogLevel.INFO, request[0] + " " + request[1] + ": " + reply);
+                        Reply(stream);
                     }
                     catch (Exception ex)
                     {
-                        status = "HTTP/1.1 400 Bad Request";
-                        reply = new XElement("error", ex.Message);
-                        Send(Config.LogLevel.ERROR, "Bad request: " + ex.Message);
+                        Send(Config.LogLevel.ERROR, "Request failed: " + ex.Message);
                     }
-                    byte[] body = Encoding.UTF8.GetBytes(reply.ToString());
-                    byte[] head = Encoding.ASCII.GetBytes(status + "\r\nContent-Type: text/xml\r\nContent-Length: " +
-                                                          body.Length + "\r\nConnection: close\r\n\r\n");
-                    stream.Write(head, 0, head.Length);
-                    stream.Write(body, 0, body.Length);
                 }
             }
+        }
+
+        static void Reply(NetworkStream stream)
+        {
+            // For example "GET /indexfile?filepath=...&testOnly=1 HTTP/1.1", then headers up to an
+            // empty line; IndexDriver sends no body.
+            var reader = new StreamReader(stream, Encoding.ASCII);
+            string[] request = reader.ReadLine().Split(' ');
+            while (reader.ReadLine().Length > 0)
+            {
+            }
+            string status = "200 OK";
+            XElement reply;
+            try
+            {
+                var uri = new Uri(new Uri("http://localhost/"), request[1]);
+                reply = Answer(uri.AbsolutePath, HttpUtility.ParseQueryString(uri.Query));
+            }
+            catch (Exception ex)
+            {
+                status = "400 Bad Request";
+                reply = new XElement("error", ex.Message);
+            }
+            Send(Config.LogLevel.INFO, request[0] + " " + request[1] + ": " + reply);
+            byte[] body = Encoding.UTF8.GetBytes(reply.ToString());
+            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: text/xml\r\nContent-Length: " +
+                                                  body.Length + "\r\nConnection: close\r\n\r\n");
+            stream.Write(head, 0, head.Length);
+            stream.Write(body, 0, body.Length);
         }
 
         static XElement Answer(string path, NameValueCollection query)
