@@ -8,4 +8,4 @@ dotnet build
 runner=${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 tmp=$(mktemp -d)
 trap 'rm -rf "$tmp"' EXIT
-MONO_REGISTRY_PATH=$tmp/registry HOME=$tmp TMPDIR=$tmp MONO_IOMAP=all mono "$runner" tests/bin/Debug/net48/Tests.dll "$@"
+MONO_REGISTRY_PATH=$tmp/registry HOME=$tmp TMPDIR=$tmp MONO_IOMAP=all timeout 1200 mono "$runner" tests/bin/Debug/net48/Tests.dll "$@"

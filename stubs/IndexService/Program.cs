@@ -28,6 +28,8 @@ namespace IndexService
         static readonly UdpClient status = new UdpClient();
         // Files found by a scan or indexed by an indexfile call, by full path.
         static readonly HashSet<string> indexed = new HashSet<string>();
+        // The phase of each partial restore, by its out file name.
+        static readonly Dictionary<string, string> restores = new Dictionary<string, string>();
 
         static void Main()
         {
@@ -112,6 +114,34 @@ namespace IndexService
                     {
                         return indexed.Contains(Path.GetFullPath(file)) ? Index(file) : Report("NotIndexed", "Not indexed: " + file);
                     }
+                case "/fileoffsets":
+                    return new XElement("fileoffsetvalues",
+                        new XAttribute("in_bytes", "0x" + (Frame(query["tcin"]) * BytesPerFrame).ToString("X")),
+                        new XAttribute("out_bytes", "0x" + ((Frame(query["tcout"]) + 1) * BytesPerFrame - 1).ToString("X")));
+                case "/partialfile":
+                    // It cannot rewrap video, so the out file is a copy of the part file.
+                    string phase = "Failed";
+                    if (File.Exists(query["part_file"]))
+                    {
+                        File.Copy(query["part_file"], query["out_filename"], true);
+                        phase = "Complete";
+                    }
+                    lock (restores)
+                    {
+                        restores[query["out_filename"]] = phase;
+                    }
+                    return new XElement("partialfile", new XAttribute("partialfileResult", phase));
+                case "/partialfilestatus":
+                    string target = query["targetpartialname"];
+                    lock (restores)
+                    {
+                        if (!restores.TryGetValue(target, out phase))
+                        {
+                            return new XElement("partialfilestatus", new XAttribute("error", "No such restore: " + target));
+                        }
+                    }
+                    return new XElement("partialfilestatus", new XAttribute("phase", phase),
+                        new XAttribute("percentcomplete", phase == "Complete" ? 100 : 0));
                 default:
                     throw new ArgumentException("No such call: " + path);
             }
@@ -132,6 +162,13 @@ namespace IndexService
                 new XAttribute("FileStartTC", "00:00:00:00"),
                 new XAttribute("FileDuration", new FileInfo(file).Length / BytesPerFrame),
                 new XAttribute("FileFrameRate", FrameRate));
+        }
+
+        // The frame count of a time code such as 00:00:02:00 or 00:00:02;00.
+        static long Frame(string timecode)
+        {
+            int[] fields = timecode.Split(':', ';').Select(int.Parse).ToArray();
+            return ((fields[0] * 60L + fields[1]) * 60 + fields[2]) * FrameRate + fields[3];
         }
 
         static XElement Report(string result, string error)
