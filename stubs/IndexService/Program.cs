@@ -74,7 +74,7 @@ namespace IndexService
             while (reader.ReadLine().Length > 0)
             {
             }
-            string status = "200 OK";
+            string httpStatus = "200 OK";
             XElement reply;
             try
             {
@@ -83,12 +83,12 @@ namespace IndexService
             }
             catch (Exception ex)
             {
-                status = "400 Bad Request";
+                httpStatus = "400 Bad Request";
                 reply = new XElement("error", ex.Message);
             }
             Send(Config.LogLevel.INFO, request[0] + " " + request[1] + ": " + reply);
             byte[] body = Encoding.UTF8.GetBytes(reply.ToString());
-            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: text/xml\r\nContent-Length: " +
+            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + httpStatus + "\r\nContent-Type: text/xml\r\nContent-Length: " +
                                                   body.Length + "\r\nConnection: close\r\n\r\n");
             stream.Write(head, 0, head.Length);
             stream.Write(body, 0, body.Length);
