@@ -64,6 +64,7 @@ namespace System.ServiceProcess
             if (service != null)
             {
                 service.Kill();
+                service.WaitForExit();
             }
             File.Delete(pidFile);
         }
