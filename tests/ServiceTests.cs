@@ -41,6 +41,20 @@ namespace Tests
             Assert.Equal(ServiceControllerStatus.Stopped, sc.Status);
         }
 
+        [Fact]
+        public void ServiceStartedRightAfterSaveRunsOnTheSavedSettings()
+        {
+            using (var status = new UdpClient(5156))
+            {
+                status.Client.ReceiveTimeout = 10000;
+                new Config { ArchiveRoots = new[] { "/srv/new-root" }, ListenPort = 5156 }.Save();
+                Assert.True(sc.StartService());
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                string line = Encoding.ASCII.GetString(status.Receive(ref from));
+                Assert.StartsWith("NOTICE: Service started: archive roots [/srv/new-root]", line);
+            }
+        }
+
         // Runs the listener as MainForm's bgwListenThread does, and returns the worker.
         static BackgroundWorker Listen(QPFRISListener listener, Action<string> received, ManualResetEvent completed)
         {

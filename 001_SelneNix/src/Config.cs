@@ -75,6 +75,7 @@ namespace SelneNix
             // interval up to a minute.
             configkey.SetValue(Resources.REG_VN_SCANINTERVAL, this.ScanInterval * OneMinuteInMS);
             configkey.SetValue(Resources.REG_VN_INDEXING_AGE_LIMIT, this.IndexingAgeLimit);
+            configkey.Close();
         }
     }
 }
