@@ -26,7 +26,7 @@ namespace System.ServiceProcess
         public ServiceController(string name)
         {
             this.name = name;
-            program = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name + ".exe");
+            program = Path.Combine(Path.GetDirectoryName(typeof(ServiceController).Assembly.Location), name + ".exe");
             pidFile = Path.Combine(Path.GetTempPath(), name + ".pid");
         }
 

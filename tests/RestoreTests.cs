@@ -14,7 +14,7 @@ namespace Tests
             string video = RunningService.NewFile(".mxf", 250000);
             string part = RunningService.NewFile(".part", 50000);
             string output = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".mxf");
-            var start = new ProcessStartInfo("mono", string.Join(" ", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IndexerTest.exe"), video, 50, 99, part, output))
+            var start = new ProcessStartInfo("mono", string.Join(" ", Path.Combine(Path.GetDirectoryName(typeof(RestoreTests).Assembly.Location), "IndexerTest.exe"), video, 50, 99, part, output))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
