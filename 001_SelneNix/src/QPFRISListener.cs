@@ -76,8 +76,8 @@ namespace SelneNix
                     udpClient.BeginReceive(new AsyncCallback(StaticReceiveCallback), this);
 
                     // The receive is polled every 100 ms so cancellation is noticed even when no
-                    // datagram arrives.
-                    while (!messageReceived)
+                    // datagram arrives, or when one arrives as the cancellation is requested.
+                    while (!messageReceived || worker.CancellationPending)
                     {
                         Thread.Sleep(100);
 
@@ -109,6 +109,10 @@ namespace SelneNix
             catch (Exception e)
             {
                 this.error = e;
+                if (udpClient != null)
+                {
+                    udpClient.Close();
+                }
             }
         }
     }

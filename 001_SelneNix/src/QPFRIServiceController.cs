@@ -54,12 +54,11 @@ namespace SelneNix
                         var timeout = TimeSpan.FromSeconds(5);
                         try 
                         { 
-                            // A timeout here is swallowed, so true can be returned while the
-                            // service is still stopping.
+                            // A timeout here gives false, as the service is still stopping.
                             sc.WaitForStatus(ServiceControllerStatus.Stopped, timeout); 
 
                         }
-                        catch(Exception) {}
+                        catch(Exception) { return false; }
 
                         return true;
                     }
