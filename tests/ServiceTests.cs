@@ -119,7 +119,7 @@ namespace Tests
             }
         }
 
-        static void Call(MainForm form, string method, params object[] arguments)
+        internal static void Call(MainForm form, string method, params object[] arguments)
         {
             typeof(MainForm).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, arguments);
         }

@@ -47,12 +47,11 @@ namespace SelneNix
                 // Stays null if the value is missing, since no default is given.
                 this.ArchiveRoots = (String[])configkey.GetValue(Resources.REG_VN_ARCHIVEROOTS); 
                 this.FileExtensions = configkey.GetValue(Resources.REG_VN_FILEEXTENSIONS, this.FileExtensions).ToString(); 
-                // The missing-value default here is 4 (WARNING), unlike the INFO default used when
-                // the key is absent.
-                this.LoggingLevel = (LogLevel)Int32.Parse(configkey.GetValue(Resources.REG_VN_LOGGINGLEVEL, 4).ToString()); 
+                this.LoggingLevel = (LogLevel)Int32.Parse(configkey.GetValue(Resources.REG_VN_LOGGINGLEVEL, (int)this.LoggingLevel).ToString()); 
                 this.ListenPort = Int32.Parse(configkey.GetValue(Resources.REG_VN_LISTENPORT, this.ListenPort).ToString());
                 scanIntervalinms = Int32.Parse(configkey.GetValue(Resources.REG_VN_SCANINTERVAL, scanIntervalinms).ToString());
                 this.IndexingAgeLimit = Int32.Parse(configkey.GetValue(Resources.REG_VN_INDEXING_AGE_LIMIT, this.IndexingAgeLimit).ToString()); 
+                configkey.Close();
             }
 
             // Milliseconds are rounded up to whole minutes, e.g. 3600000 gives 60 and 90001 gives
@@ -65,9 +64,8 @@ namespace SelneNix
             // CreateSubKey opens the key or creates it; writing under LocalMachine usually needs
             // administrator rights.
             var configkey = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(Resources.REG_KN_MQ_PFRI);
-            // SetValue throws if ArchiveRoots is null, which happens when the value was never
-            // stored.
-            configkey.SetValue(Resources.REG_VN_ARCHIVEROOTS, this.ArchiveRoots);
+            // ArchiveRoots is null when the value was never stored; an empty list is written then.
+            configkey.SetValue(Resources.REG_VN_ARCHIVEROOTS, this.ArchiveRoots ?? new String[0]);
             configkey.SetValue(Resources.REG_VN_FILEEXTENSIONS, this.FileExtensions);
             configkey.SetValue(Resources.REG_VN_LOGGINGLEVEL, (int)this.LoggingLevel);
             configkey.SetValue(Resources.REG_VN_LISTENPORT, this.ListenPort);

@@ -47,10 +47,18 @@ namespace SelneNix
 
         private void btnApply_Click(object sender, EventArgs e)
         {
-            // int.Parse and Enum.Parse throw on empty or non-numeric text, and nothing here
-            // catches that. Because the throw happens before DisableApplyCancel and Save, a failed
-            // parse leaves the buttons enabled and the file unchanged.
-            UpdateConfigFromDialog();
+            // int.Parse and Enum.Parse throw on empty or non-numeric text. The message is shown
+            // before DisableApplyCancel and Save, so a failed parse leaves the buttons enabled and
+            // the registry unchanged.
+            try
+            {
+                UpdateConfigFromDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Contoso PFR Index Configuration", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             DisableApplyCancel();
             config.Save();
             // The restart question is asked only when the service is running, because Restart is
@@ -200,14 +208,21 @@ namespace SelneNix
         }
         private void btnBrowseArchiveRoot_Click(object sender, EventArgs e)
         {
-            // Throws NullReferenceException when no folder is selected, unlike AddArchive, which
-            // checks for null first.
-            folderBrowserDialog.SelectedPath = lbArchiveRoots.SelectedItem.ToString();
+            if (null != lbArchiveRoots.SelectedItem)
+            {
+                folderBrowserDialog.SelectedPath = lbArchiveRoots.SelectedItem.ToString();
+            }
             DialogResult result = folderBrowserDialog.ShowDialog();
 
             if (result == DialogResult.OK)
             {
                 String selectedDir = folderBrowserDialog.SelectedPath;
+
+                if (Path.GetDirectoryName(selectedDir) == null)
+                {
+                    MessageBox.Show("The indexer cannot index from the root folder of a drive", "Contoso PFR Index Configuration", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
 
                 if (!selectedDir.EndsWith("\\"))
                 {
@@ -215,6 +230,7 @@ namespace SelneNix
                 }
 
                 lbArchiveRoots.Items.Add(selectedDir);
+                EnableApplyCancel();
             }
         }
 
@@ -333,7 +349,7 @@ namespace SelneNix
         }
         private void RestartListening()
         {
-            if (config.ListenPort != 0)
+            if (bgwListenThread.IsBusy || config.ListenPort != 0)
             {
                 StopListening();
                 // Pumps the UI message loop until the worker finishes, so RunWorkerCompleted and
@@ -496,6 +512,11 @@ namespace SelneNix
                 if (result == DialogResult.OK)
                 {
                     selectedDir = folderBrowserDialog.SelectedPath;
+                    if (Path.GetDirectoryName(selectedDir) == null)
+                    {
+                        MessageBox.Show("The indexer cannot index from the root folder of a drive", "Contoso PFR Index Configuration", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
                     int lbIndex = lbArchiveRoots.SelectedIndex;
                     // Removes and reinserts at the same index, so the edited folder keeps its
                     // place in the list.
