@@ -97,7 +97,7 @@ namespace Tests
 
                 Field<FolderBrowserDialog>(form, "folderBrowserDialog").SelectedPath = "/";
                 Assert.Equal(new[] { "Browse For Folder", "Contoso PFR Index Configuration" }, ClickOkInDialogs(() => ServiceTests.Call(form, "btnBrowseArchiveRoot_Click", null, EventArgs.Empty)));
-                Assert.Equal(1, folders.Items.Count);
+                Assert.Single(folders.Items);
             }
         }
 

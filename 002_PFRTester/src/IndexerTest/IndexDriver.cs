@@ -254,7 +254,7 @@ namespace IndexerTest
                 return false;
             }
 
-            return false;
+            return true;
         }
 
         private bool _extractXML(Stream resp)

@@ -33,9 +33,10 @@ namespace IndexerTest
                 }
                 Console.WriteLine("Bytes [" + inByte + " - " + outByte + "]");
 
-                // startRegen answers false whatever the service did, so the status is polled all the
-                // same until the restore is done.
-                driver.startRegen(tcIn, tcOut, inByte, outByte, args[3], args[4]);
+                if (!driver.startRegen(tcIn, tcOut, inByte, outByte, args[3], args[4]))
+                {
+                    return 1;
+                }
                 while (!driver.getStatus(args[4]))
                 {
                     Thread.Sleep(1000);

@@ -95,8 +95,8 @@ namespace PFRTester
             {
                 // get logical device associated with this path
                 ManagementObject oLogical = new ManagementObject();
-                // The first two characters must be a drive letter and colon; a relative or short
-                // path gives a WMI lookup for a disk that does not exist.
+                // The first two characters must be a drive letter and colon, so the caller passes a
+                // full path.
                 oLogical.Path = new ManagementPath(string.Format(
                     "Win32_LogicalDisk='{0}'", sPath.Substring(0, 2)));
 
@@ -124,7 +124,7 @@ namespace PFRTester
             // The existence check uses the path as typed, before it is turned into a UNC path.
             if (File.Exists(fileNameEdit.Text))
             {
-                string sURL = getUncPath(fileNameEdit.Text);
+                string sURL = getUncPath(Path.GetFullPath(fileNameEdit.Text));
 
                 // Writing the UNC path back to the box fires TextChanged before thread is
                 // assigned, so the button is disabled again two lines below.
@@ -132,10 +132,10 @@ namespace PFRTester
                 UseWaitCursor = true;
                 testIdxBtn.Enabled = false;
 
-                thread = new Thread(new ThreadStart(do_idx));
+                thread = new Thread(new ParameterizedThreadStart(do_idx));
                 resultsBox.ForeColor = Color.Black;
                 resultsBox.AppendText("Processing ... ");
-                thread.Start();
+                thread.Start(sURL);
             }
             else
             {
@@ -156,11 +156,10 @@ namespace PFRTester
             testIdxBtn.Enabled = true;
         }
 
-        private void do_idx()
+        private void do_idx(object sFile)
         {
-            // Reads the text box from the worker thread; it holds the UNC path written just before
-            // the thread started.
-            IndexDriver driver = new IndexDriver(fileNameEdit.Text);
+            // The UNC path is handed in, as the text box belongs to the UI thread.
+            IndexDriver driver = new IndexDriver((string)sFile);
 
             if ( driver.indexedFile() )
             {
