@@ -101,7 +101,7 @@ namespace Tests
             }
         }
 
-        static T Field<T>(MainForm form, string name)
+        internal static T Field<T>(MainForm form, string name)
         {
             return (T)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }

@@ -114,7 +114,7 @@ namespace Tests
                 Call(form, "bgwListenThread_DoWork", worker, work);
                 Assert.True(work.Cancel);
                 Call(form, "bgwListenThread_RunWorkerCompleted", worker, new RunWorkerCompletedEventArgs(null, null, work.Cancel));
-                var messages = (ListBox)typeof(MainForm).GetField("lbMessages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var messages = ConfigTests.Field<ListBox>(form, "lbMessages");
                 Assert.Contains("Cfg: Listen cancelled", messages.Items.Cast<string>());
             }
         }
