@@ -274,7 +274,7 @@ namespace IndexerTest
 
                 // Any result other than "Succeeded" becomes the error text, followed by errorStr
                 // on a new line when present.
-                results = rootNode.Attributes["IndexResult"].Value.ToString();
+                results = rootNode.Attributes["IndexResult"].Value;
 
                 if (rootNode.HasAttribute("errorStr"))
                 {

@@ -12,7 +12,7 @@ namespace PFRTester
 {
     public partial class Form1 : Form
     {
-        private delegate void SetTextCallback(string text, Color cls);
+        private delegate void SetTextCallback(string text, Color clr);
 
         public Form1()
         {
@@ -124,18 +124,18 @@ namespace PFRTester
             // The existence check uses the path as typed, before it is turned into a UNC path.
             if (File.Exists(fileNameEdit.Text))
             {
-                string sURL = getUncPath(Path.GetFullPath(fileNameEdit.Text));
+                string sUncPath = getUncPath(Path.GetFullPath(fileNameEdit.Text));
 
                 // Writing the UNC path back to the box fires TextChanged before thread is
                 // assigned, so the button is disabled again two lines below.
-                fileNameEdit.Text = sURL;
+                fileNameEdit.Text = sUncPath;
                 UseWaitCursor = true;
                 testIdxBtn.Enabled = false;
 
                 thread = new Thread(new ParameterizedThreadStart(do_idx));
                 resultsBox.ForeColor = Color.Black;
                 resultsBox.AppendText("Processing ... ");
-                thread.Start(sURL);
+                thread.Start(sUncPath);
             }
             else
             {

@@ -21,10 +21,8 @@ namespace SelneNix
             this.Text = Properties.Resources.MAIN_APP_NAME_BLACKPEARL;
             config = new Config();
 
-            // Fills the log level list with every level from EMERGENCY up to the one whose value
-            // is 7. The bound depends on how Config.LogLevel is numbered, so adding or renumbering
-            // levels needs this loop changed too.
-            for (Config.LogLevel level = Config.LogLevel.EMERGENCY; (int)level <= 7; level++ )
+            // Fills the log level list with every level from EMERGENCY up to DEBUG, the highest.
+            for (Config.LogLevel level = Config.LogLevel.EMERGENCY; level <= Config.LogLevel.DEBUG; level++ )
             {
                 cbLogLevel.Items.Add(level.ToString());
             }
@@ -168,7 +166,7 @@ namespace SelneNix
             }
             config.ScanInterval = int.Parse(txtScanInterval.Text);
             config.ListenPort = int.Parse(txtListenPort.Text);
-            config.LoggingLevel = (Config.LogLevel)Enum.Parse(typeof(Config.LogLevel), cbLogLevel.Text.ToString());
+            config.LoggingLevel = (Config.LogLevel)Enum.Parse(typeof(Config.LogLevel), cbLogLevel.Text);
             config.IndexingAgeLimit = int.Parse(txtIndexingAgeLimit.Text);
         }
 
